@@ -1,0 +1,51 @@
+using GercStudio.USK.Scripts;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WeaponRandomizer : MonoBehaviour
+{
+    public List<string> allWeapons;
+    public List<string> weaponOptions;
+    bool weaponsGiven = false;
+    public TestWeaponController[] playerWeapons;
+
+    Photon.Pun.PhotonView photonView;
+
+    private void Start()
+    {
+        photonView = GetComponent<Photon.Pun.PhotonView>();
+
+        if (!photonView.Owner.IsMasterClient)
+        {
+            Photon.Pun.PhotonNetwork.Destroy(this.gameObject);
+        }
+
+        //Randomize weapons for player number of players
+        for (int i = 0; i < Photon.Pun.PhotonNetwork.CurrentRoom.PlayerCount; i++)
+        {
+            int randomizer = UnityEngine.Random.Range(0, allWeapons.Count);
+            weaponOptions.Add(allWeapons[randomizer]);
+            allWeapons.RemoveAt(randomizer);
+        }
+
+        playerWeapons = FindObjectsOfType<TestWeaponController>();
+    }
+
+    private void Update()
+    {
+        //Assign Weapons to the players when they spawn in
+        if (playerWeapons.Length < Photon.Pun.PhotonNetwork.CurrentRoom.PlayerCount)
+        {
+            playerWeapons = FindObjectsOfType<TestWeaponController>();
+        }
+        if (playerWeapons.Length == Photon.Pun.PhotonNetwork.CurrentRoom.PlayerCount && !weaponsGiven)
+        {
+            for (int i = 0; i < playerWeapons.Length; i++)
+            {
+                playerWeapons[i].weaponName = weaponOptions[i];
+            }
+            weaponsGiven = true;
+        }
+    }
+}
