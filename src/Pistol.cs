@@ -13,6 +13,7 @@ public class Pistol : WeaponClass
         fireRate = .25f;
         reloadDuration = 1.5f;
         range = 50;
+        bulletHolePrefab = weaponManager.bulletHolePrefab;
     }
 
     public override void Update()

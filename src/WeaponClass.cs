@@ -106,7 +106,7 @@ public abstract class WeaponClass : MonoBehaviour
                     Debug.Log("Hit Sumthin");
                     BodyPartCollider target = hit.collider.GetComponent<BodyPartCollider>();
 
-                    PhotonNetwork.Instantiate(this.bulletHolePrefab.name, hit.point + hit.normal * 0.001f, Quaternion.identity, 0).transform.LookAt(hit.point = hit.normal);
+                    PhotonNetwork.Instantiate(this.bulletHolePrefab.name, hit.point + hit.normal * 0.001f, Quaternion.identity, 0).transform.LookAt(hit.point + hit.normal);
                     if (target)
                     {
                         PhotonView hitPlayer = target.GetComponentInParent<PhotonView>();
@@ -135,7 +135,7 @@ public abstract class WeaponClass : MonoBehaviour
                 Debug.Log("Hit Sumthin");
                 BodyPartCollider target = hit.collider.GetComponent<BodyPartCollider>();
 
-                PhotonNetwork.Instantiate(this.bulletHolePrefab.name, hit.point + hit.normal * 0.001f, Quaternion.identity, 0).transform.LookAt(hit.point = hit.normal);
+                PhotonNetwork.Instantiate(this.bulletHolePrefab.name, hit.point + hit.normal * 0.001f, Quaternion.identity, 0).transform.LookAt(hit.point + hit.normal);
                 if (target)
                 {
                     PhotonView hitPlayer = target.GetComponentInParent<PhotonView>();

@@ -1,0 +1,38 @@
+// The host's part: joins the room as actor 1 (the master), builds the scene and runs a frame of 0.1 s a line
+// of standard input, holding the keys the line names; "wait N" runs N seconds, "at X Y Z" moves the local player.
+using System;
+using System.Globalization;
+using System.Linq;
+using Photon.Pun;
+using UnityEngine;
+
+PhotonNetwork.JoinAs(1);
+Scene.Build();
+
+string line;
+while ((line = Console.ReadLine()) != null)
+{
+    string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+    PlayerController local = UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.GetComponent<PhotonView>().IsMine);
+    float[] numbers = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+
+    if (words.FirstOrDefault() == "wait")
+    {
+        for (int frame = 0; frame < Math.Round(numbers[0] * 10); frame++) Engine.Step(.1f);
+    }
+    else if (words.FirstOrDefault() == "at")
+    {
+        if (local) local.transform.position = new Vector3(numbers[0], numbers[1], numbers[2]);
+    }
+    else
+    {
+        Engine.Step(.1f, words.Select(Enum.Parse<KeyCode>).ToArray());
+    }
+
+    local = UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.GetComponent<PhotonView>().IsMine);
+    WeaponClass gun = local ? local.GetComponents<WeaponClass>().FirstOrDefault(w => w.enabled) : null;
+    string health = string.Join(", ", UnityEngine.Object.FindObjectsOfType<TestHealth>().Select(h => $"actor {h.GetComponent<PhotonView>().Owner.ActorNumber} {h.health}"));
+    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0:0.0} s] local player {1}, {2}; health: {3}",
+        Engine.time, local ? "at " + local.transform.position : "not spawned",
+        gun ? $"{gun.GetType().Name} {gun.currentAmmo}/{gun.reserveAmmo}{(gun.isReloading ? " reloading" : "")}" : "no gun", health));
+}

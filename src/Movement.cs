@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Movement : MonoBehaviour
+{
+    public Animator anim;
+
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TestWeaponController : MonoBehaviour
+{
+    public string weaponName;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThirdPersonMovement : MonoBehaviour
+{
+    public GameObject cameraFollowLocation;
+}
