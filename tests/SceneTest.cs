@@ -22,5 +22,7 @@ public abstract class SceneTest
 
     protected static T Local<T>() where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => c.GetComponent<PhotonView>().IsMine);
 
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
+
     protected static T Remote<T>() where T : Component => Object.FindObjectsOfType<T>().First(c => !c.GetComponent<PhotonView>().IsMine);
 }
