@@ -9,11 +9,13 @@ using UnityEngine;
 PhotonNetwork.JoinAs(1);
 Scene.Build();
 
+PlayerController Local() => UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.GetComponent<PhotonView>().IsMine);
+
 string line;
 while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-    PlayerController local = UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.GetComponent<PhotonView>().IsMine);
+    PlayerController local = Local();
     float[] numbers = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
 
     if (words.FirstOrDefault() == "wait")
@@ -29,7 +31,7 @@ while ((line = Console.ReadLine()) != null)
         Engine.Step(.1f, words.Select(Enum.Parse<KeyCode>).ToArray());
     }
 
-    local = UnityEngine.Object.FindObjectsOfType<PlayerController>().FirstOrDefault(p => p.GetComponent<PhotonView>().IsMine);
+    local = Local();
     WeaponClass gun = local ? local.GetComponents<WeaponClass>().FirstOrDefault(w => w.enabled) : null;
     string health = string.Join(", ", UnityEngine.Object.FindObjectsOfType<TestHealth>().Select(h => $"actor {h.GetComponent<PhotonView>().Owner.ActorNumber} {h.health}"));
     Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0:0.0} s] local player {1}, {2}; health: {3}",
