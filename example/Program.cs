@@ -16,7 +16,7 @@ while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     PlayerController local = Local();
-    float[] numbers = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+    float[] numbers = (words.FirstOrDefault() is "wait" or "at" ? words.Skip(1) : []).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
 
     if (words.FirstOrDefault() == "wait")
     {

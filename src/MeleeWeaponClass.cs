@@ -27,7 +27,7 @@ public abstract class MeleeWeaponClass : MonoBehaviour
     {
         currentTime -= Time.deltaTime;
         
-        if (Input.GetKeyDown(KeyCode.Mouse0))
+        if (Input.GetKeyDown(KeyCode.Mouse0) && photonView.IsMine)
         {
             attacking = true;
 

@@ -38,8 +38,8 @@ public class PlayerSpawnManager : MonoBehaviour
                 
                 Debug.Log("Actor number is " + newPlayer.Owner.ActorNumber);
 
-                newPlayer.gameObject.transform.position = spawner.playerSpawnList[newPlayer.Owner.ActorNumber - 1].position;
-                newPlayer.gameObject.transform.rotation = spawner.playerSpawnList[newPlayer.Owner.ActorNumber - 1].rotation;
+                newPlayer.gameObject.transform.position = spawner.playerSpawnList[(newPlayer.Owner.ActorNumber - 1) % spawner.playerSpawnList.Count].position;
+                newPlayer.gameObject.transform.rotation = spawner.playerSpawnList[(newPlayer.Owner.ActorNumber - 1) % spawner.playerSpawnList.Count].rotation;
             }
             else
             {
@@ -69,8 +69,8 @@ public class PlayerSpawnManager : MonoBehaviour
 
             Debug.Log("Actor number is " + newPlayer.Owner.ActorNumber);
 
-            newPlayer.gameObject.transform.position = spawner.playerSpawnList[newPlayer.Owner.ActorNumber - 1].position;
-            newPlayer.gameObject.transform.rotation = spawner.playerSpawnList[newPlayer.Owner.ActorNumber - 1].rotation;
+            newPlayer.gameObject.transform.position = spawner.playerSpawnList[(newPlayer.Owner.ActorNumber - 1) % spawner.playerSpawnList.Count].position;
+            newPlayer.gameObject.transform.rotation = spawner.playerSpawnList[(newPlayer.Owner.ActorNumber - 1) % spawner.playerSpawnList.Count].rotation;
         }
         else
         {

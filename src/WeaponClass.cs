@@ -55,7 +55,7 @@ public abstract class WeaponClass : MonoBehaviour
             attackDelay -= Time.deltaTime;
         }
 
-        if (Input.GetKeyDown(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R) && photonView.IsMine)
         {
             StartReload();
         }
@@ -63,7 +63,7 @@ public abstract class WeaponClass : MonoBehaviour
 
     public void Fire()
     {
-        if (isReloading)
+        if (isReloading || !photonView.IsMine)
         {
             return;
         }

@@ -16,9 +16,10 @@ public class WeaponRandomizer : MonoBehaviour
     {
         photonView = GetComponent<Photon.Pun.PhotonView>();
 
-        if (!photonView.Owner.IsMasterClient)
+        if (!Photon.Pun.PhotonNetwork.LocalPlayer.IsMasterClient)
         {
             Photon.Pun.PhotonNetwork.Destroy(this.gameObject);
+            return;
         }
 
         //Randomize weapons for player number of players
@@ -41,6 +42,13 @@ public class WeaponRandomizer : MonoBehaviour
         }
         if (playerWeapons.Length == Photon.Pun.PhotonNetwork.CurrentRoom.PlayerCount && !weaponsGiven)
         {
+            //Randomize weapons for players who joined after Start
+            while (weaponOptions.Count < playerWeapons.Length)
+            {
+                int randomizer = UnityEngine.Random.Range(0, allWeapons.Count);
+                weaponOptions.Add(allWeapons[randomizer]);
+                allWeapons.RemoveAt(randomizer);
+            }
             for (int i = 0; i < playerWeapons.Length; i++)
             {
                 playerWeapons[i].weaponName = weaponOptions[i];

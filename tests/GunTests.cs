@@ -44,6 +44,16 @@ public class GunTests : SceneTest
     }
 
     [Fact]
+    public void OnlyTheLocalPlayersWeaponsTakeInput()
+    {
+        AutoRifle rifle = target.gameObject.AddComponent<AutoRifle>();
+        OneHandedSword sword = target.gameObject.AddComponent<OneHandedSword>();
+        Frames(1, KeyCode.Mouse0);
+        Frames(1, KeyCode.R);
+        Assert.Equal((30, false, false), (rifle.currentAmmo, rifle.isReloading, sword.comboActive));
+    }
+
+    [Fact]
     public void AutoRifleFiresWhileHeld()
     {
         AutoRifle rifle = Pick<AutoRifle>(3);

@@ -45,10 +45,13 @@ public class PlayerTests : SceneTest
         Frames(1);
         Assert.Equal((4, 6), (randomizer.allWeapons.Count, randomizer.allWeapons.Union(randomizer.weaponOptions).Count()));
         Assert.Null(Remote<TestWeaponController>().weaponName);
+        PhotonNetwork.JoinAs(3);
+        PhotonNetwork.Instantiate("Player", new Vector3(), Quaternion.identity);
+        PhotonNetwork.JoinAs(1);
         spawning.enabled = true;
         Frames(1);
         TestWeaponController[] players = Object.FindObjectsOfType<TestWeaponController>();
-        Assert.Equal(randomizer.weaponOptions, players.Select(p => p.weaponName));
+        Assert.Equal(randomizer.weaponOptions.Distinct(), players.Select(p => p.weaponName));
         players[0].weaponName = "Sword";
         Frames(1);
         Assert.Equal("Sword", players[0].weaponName);
@@ -57,11 +60,12 @@ public class PlayerTests : SceneTest
     [Fact]
     public void RandomizerOfNonMasterIsDestroyed()
     {
+        PhotonNetwork.JoinAs(2);
         Scene.Build();
         WeaponRandomizer randomizer = Object.FindObjectOfType<WeaponRandomizer>();
-        randomizer.GetComponent<PhotonView>().Owner = Remote<PhotonView>().Owner;
         Frames(1);
         Assert.False(randomizer);
+        Assert.Empty(randomizer.weaponOptions);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class SpawnTests : SceneTest
     static TestPlayerSpawn MasterSpawner()
     {
         TestPlayerSpawn spawner = PhotonNetwork.Instantiate("Spawner", new Vector3(), Quaternion.identity).GetComponent<TestPlayerSpawn>();
-        PhotonNetwork.JoinAs(2);
+        PhotonNetwork.JoinAs(4);
         return spawner;
     }
 
@@ -23,7 +23,7 @@ public class SpawnTests : SceneTest
     }
 
     [Fact]
-    public void SecondActorUsesMasterSpawnerAndDropsItsOwn()
+    public void OtherActorUsesMasterSpawnerAndDropsItsOwn()
     {
         Scene.Build();
         TestPlayerSpawn master = MasterSpawner();
@@ -35,7 +35,7 @@ public class SpawnTests : SceneTest
     [Fact]
     public void WithoutMasterSpawnerSpawnsOneSecondLater()
     {
-        PhotonNetwork.JoinAs(2);
+        PhotonNetwork.JoinAs(4);
         Scene.Build();
         Frames(2);
         Assert.Empty(Object.FindObjectsOfType<TestPlayerSpawn>());
