@@ -22,7 +22,7 @@ public abstract class WeaponClass : MonoBehaviour
     public float range;
 
     RaycastHit hit;
-    public Photon.Pun.PhotonView photonView;
+    public PhotonView photonView;
     public PlayerController player;
     public Animator anim;
     public bool isReloading;
@@ -34,7 +34,7 @@ public abstract class WeaponClass : MonoBehaviour
     // Start is called before the first frame update
     public virtual void Start()
     {
-        photonView = GetComponent<Photon.Pun.PhotonView>();
+        photonView = GetComponent<PhotonView>();
         player = GetComponent<PlayerController>();
         anim = GetComponent<Animator>();
         playerCam = FindObjectOfType<Camera>().gameObject;
