@@ -7,7 +7,7 @@ public class BurstRifle : WeaponClass
     public override void Start()
     {
         base.Start();
-        attackStyle = AttackType.single;
+        attackStyle = AttackType.burst;
         maxClipSize = 33;
         currentAmmo = 33;
         reserveAmmo = 99;
