@@ -25,9 +25,9 @@ public class WeaponRandomizer : MonoBehaviour
         //Randomize weapons for player number of players
         for (int i = 0; i < Photon.Pun.PhotonNetwork.CurrentRoom.PlayerCount; i++)
         {
-            int randomizer = UnityEngine.Random.Range(0, allWeapons.Count);
-            weaponOptions.Add(allWeapons[randomizer]);
-            allWeapons.RemoveAt(randomizer);
+            int randomIndex = UnityEngine.Random.Range(0, allWeapons.Count);
+            weaponOptions.Add(allWeapons[randomIndex]);
+            allWeapons.RemoveAt(randomIndex);
         }
 
         playerWeapons = FindObjectsOfType<TestWeaponController>();
@@ -45,9 +45,9 @@ public class WeaponRandomizer : MonoBehaviour
             //Randomize weapons for players who joined after Start
             while (weaponOptions.Count < playerWeapons.Length)
             {
-                int randomizer = UnityEngine.Random.Range(0, allWeapons.Count);
-                weaponOptions.Add(allWeapons[randomizer]);
-                allWeapons.RemoveAt(randomizer);
+                int randomIndex = UnityEngine.Random.Range(0, allWeapons.Count);
+                weaponOptions.Add(allWeapons[randomIndex]);
+                allWeapons.RemoveAt(randomIndex);
             }
             for (int i = 0; i < playerWeapons.Length; i++)
             {
