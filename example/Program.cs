@@ -16,15 +16,15 @@ while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     PlayerController local = Local();
-    float[] numbers = (words.FirstOrDefault() is "wait" or "at" ? words.Skip(1) : []).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+    float Number(int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
 
     if (words.FirstOrDefault() == "wait")
     {
-        for (int frame = 0; frame < Math.Round(numbers[0] * 10); frame++) Engine.Step(.1f);
+        for (double frames = Math.Round(Number(1) * 10); frames > 0; frames--) Engine.Step(.1f);
     }
     else if (words.FirstOrDefault() == "at")
     {
-        if (local) local.transform.position = new Vector3(numbers[0], numbers[1], numbers[2]);
+        if (local) local.transform.position = new Vector3(Number(1), Number(2), Number(3));
     }
     else
     {
